@@ -7,11 +7,9 @@ using Xunit;
 public class AdsTests : PluginTest
 {
     private readonly List<string> rewards = new List<string>();
-    private readonly PluginManager plugins;
 
     public AdsTests()
     {
-        plugins = PluginManager.Instance;
         plugins.OnAdsRewardHandler += (item, amount, skipped) => rewards.Add(item + " " + amount + " " + skipped);
     }
 
@@ -152,12 +150,12 @@ public class AdsTests : PluginTest
         plugins.IsAdRemovedByIAP = false;
         Assert.True(plugins.IsAdRemovedByIAP);
 
-        Object.Destroy(plugins.gameObject);
+        PluginManager first = plugins;
+        Object.Destroy(first.gameObject);
         AdsManager.filled.Add(2720);
-        PluginManager next = PluginManager.Instance;
+        Assert.True(plugins.IsAdRemovedByIAP);
         Time.Pass(2);
-        Assert.NotSame(plugins, next);
-        Assert.True(next.IsAdRemovedByIAP);
+        Assert.NotSame(first, plugins);
         Assert.Contains(2720, AdsManager.filled);
     }
 }

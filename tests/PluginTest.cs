@@ -24,6 +24,8 @@ public abstract class PluginTest
         new LaunchActivity();
     }
 
+    protected static PluginManager plugins => PluginManager.Instance;
+
     protected static void Send(string methodName, string message = "")
     {
         UnityPlayer.UnitySendMessage("[PluginManager]", methodName, message);

@@ -6,12 +6,6 @@ using Xunit;
 public class StoreTests : PluginTest
 {
     private readonly List<string> events = new List<string>();
-    private readonly PluginManager plugins;
-
-    public StoreTests()
-    {
-        plugins = PluginManager.Instance;
-    }
 
     [Fact]
     public void PurchaseResultsPassThePlainId()
