@@ -393,7 +393,7 @@ public class PluginManager : MonoBehaviour
             print("RequestRewardAdStatusCrossing_error_msg:" + _requestingRewardAdStatus);
             // A rewarded playback error falls back to an interstitial, restoring volume first
             // because OnAdsExpanded may already have muted the game.
-            if (result["error_msg"].ToString() == "VIDEO_PLAYBACK_ERROR" && typ == AdType.AdTypeRewardedAds)
+            if ((string)result["error_msg"] == "VIDEO_PLAYBACK_ERROR" && typ == AdType.AdTypeRewardedAds)
             {
                 _requestingRewardAdStatus = RequestRewardAdStatus.RequestRewardAdStatusFailed;
                 m_adsShowedKV[typ] = false;
@@ -408,7 +408,7 @@ public class PluginManager : MonoBehaviour
                 }
 
             }
-            else if (result["error_msg"].ToString() == "INTERSTITIAL_SHOWING_ERROR" &&
+            else if ((string)result["error_msg"] == "INTERSTITIAL_SHOWING_ERROR" &&
                      typ == AdType.AdTypeInterstitialAds)
             {
                 // The alert is shown only when the failing interstitial was itself the fallback
@@ -541,7 +541,7 @@ public class PluginManager : MonoBehaviour
         string content = string.Empty;
         if (node.ContainKey("item_name"))
         {
-            content += node["item_name"].ToString() + "   ";
+            content += (string)node["item_name"] + "   ";
         }
         content += node["amount"].AsInt + "   ";
         content += node["isskipped"].AsInt;
@@ -552,7 +552,7 @@ public class PluginManager : MonoBehaviour
             {
                 // A missing "item_name" is still passed on; "isskipped" above zero means the ad
                 // ended early.
-                OnAdsRewardHandler(node["item_name"].ToString(), node["amount"].AsInt, node["isskipped"].AsInt > 0);
+                OnAdsRewardHandler((string)node["item_name"], node["amount"].AsInt, node["isskipped"].AsInt > 0);
             }
 
         }
@@ -602,7 +602,7 @@ public class PluginManager : MonoBehaviour
 
     private void OnPurchaseSuccess(string message)
     {
-        string productId = JSON.Parse(message).AsObject["product_id"].ToString();
+        string productId = (string)JSON.Parse(message).AsObject["product_id"];
         if (OnPurchaseSuccessEvent != null)
         {
             OnPurchaseSuccessEvent(productId);
@@ -611,7 +611,7 @@ public class PluginManager : MonoBehaviour
 
     private void OnPurchaseFailed(string message)
     {
-        string productId = JSON.Parse(message).AsObject["product_id"].ToString();
+        string productId = (string)JSON.Parse(message).AsObject["product_id"];
         if (OnPurchaseFailedEvent != null)
         {
             OnPurchaseFailedEvent(productId);
@@ -620,7 +620,7 @@ public class PluginManager : MonoBehaviour
 
     private void OnPurchaseCancelled(string message)
     {
-        string productId = JSON.Parse(message).AsObject["product_id"].ToString();
+        string productId = (string)JSON.Parse(message).AsObject["product_id"];
         if (OnPurchaseCancelledEvent != null)
         {
             OnPurchaseCancelledEvent(productId);
@@ -635,7 +635,7 @@ public class PluginManager : MonoBehaviour
 
     private void OnRestoreFailed(string message)
     {
-        string productId = JSON.Parse(message).AsObject["product_id"].ToString();
+        string productId = (string)JSON.Parse(message).AsObject["product_id"];
         if (OnRestoreFailedEvent != null)
         {
             OnRestoreFailedEvent(productId);
@@ -677,7 +677,7 @@ public class PluginManager : MonoBehaviour
     private void OnRestoreSuccess(string message)
     {
         internalSDk.popAlertDialog("Restore successfully!");
-        string productId = JSON.Parse(message).AsObject["product_id"].ToString();
+        string productId = (string)JSON.Parse(message).AsObject["product_id"];
         if (OnRestoreSuccessEvent != null)
         {
             OnRestoreSuccessEvent(productId);
@@ -686,7 +686,7 @@ public class PluginManager : MonoBehaviour
 
     private void OnRestoreCancelled(string message)
     {
-        string productId = JSON.Parse(message).AsObject["product_id"].ToString();
+        string productId = (string)JSON.Parse(message).AsObject["product_id"];
         if (OnRestoreCancelledEvent != null)
         {
             OnRestoreCancelledEvent(productId);

@@ -27,17 +27,18 @@ namespace SimpleJSON
 
         public JSONArray AsArray => new JSONArray(value);
 
-        public int AsInt => int.TryParse(ToString(), out int number) ? number : 0;
+        public int AsInt => int.TryParse((string)this, out int number) ? number : 0;
+
+        // The node as JSON text: a string keeps its quotes; "" for a missing key.
+        public override string ToString() => value.ValueKind == JsonValueKind.Undefined ? "" : value.GetRawText();
 
         // The plain value: a string without its quotes, "" for a missing key.
-        public override string ToString() => value.ValueKind switch
+        public static implicit operator string(JSONNode node) => node.value.ValueKind switch
         {
-            JsonValueKind.String => value.GetString(),
+            JsonValueKind.String => node.value.GetString(),
             JsonValueKind.Undefined => "",
-            _ => value.GetRawText()
+            _ => node.value.GetRawText()
         };
-
-        public static implicit operator string(JSONNode node) => node.ToString();
 
         protected bool Find(string key, out JsonElement found)
         {
