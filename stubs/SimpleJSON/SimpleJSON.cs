@@ -33,12 +33,8 @@ namespace SimpleJSON
         public override string ToString() => value.ValueKind == JsonValueKind.Undefined ? "" : value.GetRawText();
 
         // The plain value: a string without its quotes, "" for a missing key.
-        public static implicit operator string(JSONNode node) => node.value.ValueKind switch
-        {
-            JsonValueKind.String => node.value.GetString(),
-            JsonValueKind.Undefined => "",
-            _ => node.value.GetRawText()
-        };
+        public static implicit operator string(JSONNode node) =>
+            node.value.ValueKind == JsonValueKind.String ? node.value.GetString() : node.ToString();
 
         protected bool Find(string key, out JsonElement found)
         {
