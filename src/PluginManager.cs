@@ -64,8 +64,8 @@ public class PluginManager : MonoBehaviour
 
             // Failures here, such as the activity class or field not being present, are caught and
             // only logged, so Awake always finishes.
-            AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.common.android.LaunchActivity");
-            AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("actInstance");
+            AndroidJavaClass cls_LaunchActivity = new AndroidJavaClass("com.common.android.LaunchActivity");
+            AndroidJavaObject obj_Activity = cls_LaunchActivity.GetStatic<AndroidJavaObject>("actInstance");
             obj_Activity.Call("unityIsReady");
         }
         catch (Exception)
